@@ -1,0 +1,119 @@
+namespace renriTix.Dialogs
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Annotations;
+    using System.Windows.Annotations.Storage;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Interop;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Media3D;
+    using System.Windows.Media.TextFormatting;
+
+    public class DocumentCompressionDialog : Window, IComponentConnector
+    {
+        private long[] sizes;
+        private int answer;
+        internal Label originalSize;
+        internal Label compressedSize;
+        internal Slider qualitySlider;
+        internal Button okButton;
+        private bool _contentLoaded;
+
+        public long[] Sizes
+        {
+            get { return this.sizes; }
+            set { this.sizes = value; }
+        }
+
+        public int Answer
+        {
+            get { return this.answer; }
+            set { this.answer = value; }
+        }
+
+        public DocumentCompressionDialog(string documentName, long[] sizes)
+        {
+            this.InitializeComponent();
+            this.Title = documentName;
+            this.Sizes = sizes;
+            this.originalSize.Content = this.ConvertBytesToString(this.Sizes[0]);
+            this.compressedSize.Content = this.ConvertBytesToString(this.Sizes[10]);
+            this.qualitySlider.Value = 100.0;
+            this.Answer = 100;
+        }
+
+        private string ConvertBytesToString(long bytes)
+        {
+            string[] strArray = new string[3] { "Bytes", "KB", "MB" };
+            double num = bytes;
+            int index = 0;
+            while (num >= 1024.0 && index < strArray.Length - 1)
+            {
+                ++index;
+                num /= 1024.0;
+            }
+            return string.Format("{0:0.#} {1}", num, strArray[index]);
+        }
+
+        private void qualitySlider_ValueChanged(
+          object sender,
+          RoutedPropertyChangedEventArgs<double> e)
+        {
+            int index = (int)(this.qualitySlider.Value / 10.0);
+            if (this.Sizes != null && index < this.Sizes.Length)
+                this.compressedSize.Content = this.ConvertBytesToString(this.Sizes[index]);
+            this.Answer = (int)this.qualitySlider.Value;
+        }
+
+        private void okButton_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.DialogResult = new bool?(true);
+        }
+
+
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (this._contentLoaded)
+                return;
+            this._contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new Uri("/renriTix;component/dialogs/compress/documentcompressiondialog.xaml", UriKind.Relative));
+        }
+
+
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                    this.originalSize = (Label)target;
+                    break;
+                case 2:
+                    this.compressedSize = (Label)target;
+                    break;
+                case 3:
+                    this.qualitySlider = (Slider)target;
+                    this.qualitySlider.ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.qualitySlider_ValueChanged);
+                    break;
+                case 4:
+                    this.okButton = (Button)target;
+                    this.okButton.Click += new RoutedEventHandler(this.okButton_Click);
+                    break;
+                default:
+                    this._contentLoaded = true;
+                    break;
+            }
+        }
+    }
+}

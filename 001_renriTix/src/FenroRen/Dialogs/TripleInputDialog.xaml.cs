@@ -1,0 +1,90 @@
+namespace renriTix.Dialogs
+{
+    using renriTix.Services;
+    using renriTix.Tools;
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Annotations;
+    using System.Windows.Annotations.Storage;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Interop;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Media3D;
+    using System.Windows.Media.TextFormatting;
+
+    public class TripleInputDialog : Window, IComponentConnector
+    {
+        private string message;
+        private TripleInput selectedInput;
+        private bool _contentLoaded;
+
+        public string Message
+        {
+            get { return this.message; }
+            set { this.message = value; }
+        }
+
+        public TripleInput SelectedInput
+        {
+            get { return this.selectedInput; }
+            set { this.selectedInput = value; }
+        }
+
+        public TripleInputDialog(string message = "")
+        {
+            this.InitializeComponent();
+
+            this.Message = message;
+            this.SelectedInput = TripleInput.Cancel;
+
+            this.DataContext = this;
+        }
+
+        private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (Enum.TryParse<TripleInput>((sender as System.Windows.Controls.Button).Tag.ToString(), true, out TripleInput selectedInput))
+                this.SelectedInput = selectedInput;
+            this.DialogResult = new bool?(true);
+        }
+
+
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (this._contentLoaded)
+                return;
+            this._contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new Uri("/renriTix;component/dialogs/frmtripleinput.xaml", UriKind.Relative));
+        }
+
+
+        [DebuggerNonUserCode]
+        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        void IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
+                    break;
+                case 2:
+                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
+                    break;
+                case 3:
+                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
+                    break;
+                default:
+                    this._contentLoaded = true;
+                    break;
+            }
+        }
+    }
+}

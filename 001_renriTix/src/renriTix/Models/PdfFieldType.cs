@@ -1,0 +1,9 @@
+namespace renriTix.Models
+{
+    public enum PdfFieldType
+    {
+        NotSupported,
+        Text,
+        CheckBox
+    }
+}

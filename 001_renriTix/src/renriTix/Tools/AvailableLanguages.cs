@@ -1,0 +1,9 @@
+namespace renriTix.Tools
+{
+    public enum AvailableLanguages
+    {
+        English,
+        Deutsch,
+        Español
+    }
+}

@@ -1,0 +1,8 @@
+namespace renriTix.Tools
+{
+    public enum EditorImageFormats
+    {
+        Jpeg,
+        Png
+    }
+}

@@ -1,0 +1,12 @@
+namespace renriTix.Tools
+{
+    public enum EditorStepType
+    {
+        None,
+        Add,
+        RotateLeft,
+        RotateRight,
+        Remove,
+        Reorder
+    }
+}

@@ -1,0 +1,13 @@
+namespace renriTix.Tools
+{
+    public enum FeedbackTypes
+    {
+        DefaultProgram,
+        PdfSaved,
+        PdfImagesSaved,
+        PdfProtected,
+        PdfUnprotected,
+        PdfCreated,
+        PdfCouldNotBeOpened
+    }
+}

@@ -1,0 +1,9 @@
+namespace renriTix.Tools
+{
+    public enum SavingOptions
+    {
+        DoNotSave,
+        SaveOnSame,
+        SaveOnNew
+    }
+}

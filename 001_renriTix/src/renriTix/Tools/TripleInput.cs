@@ -1,0 +1,7 @@
+namespace renriTix.Tools
+{
+    public enum TripleInput
+    {
+        Cancel, Yes, No
+    }
+}
