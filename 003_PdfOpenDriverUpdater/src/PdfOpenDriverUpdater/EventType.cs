@@ -1,0 +1,14 @@
+namespace AutoUpdater
+{
+    public enum EventType
+    {
+        UpdateChecked,
+        UpdateFound,
+        UpdateNotFound,
+        UpdateZipAsked,
+        UpdateZipReceived,
+        UpdateStart,
+        UpdateSuccess,
+        UpdateFailed
+    }
+}
