@@ -2,6 +2,6 @@ internal sealed class ModuleInitializer
 {
     static ModuleInitializer()
     {
-		SG9KiyIbtdgGDf12qr.z2jc63fLkugS1X8Q9N.TrhALsn43();
+		StartupRuntime.RuntimeInitializer.Initialize();
     }
 }

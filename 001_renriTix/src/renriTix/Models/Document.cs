@@ -5,8 +5,6 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Windows;
 using org.pdfclown.files;
-using files = org.pdfclown.documents.files;
-using org.pdfclown.util.parsers;
 
 namespace renriTix.Models
 {

@@ -1,4 +1,3 @@
-using renriTix.Properties;
 using Microsoft.Win32;
 using System;
 using System.Globalization;

@@ -741,7 +741,6 @@ namespace renriTix.ViewModels
             {
                 pdfSharpDocument.SecuritySettings.OwnerPassword = originalDocument.Password;
                 pdfSharpDocument.SecuritySettings.UserPassword = originalDocument.Password;
-                pdfSharpDocument.SecuritySettings.PermitAccessibilityExtractContent = originalDocument.File.SecuritySettings.PermitAccessibilityExtractContent;
                 pdfSharpDocument.SecuritySettings.PermitAnnotations = originalDocument.File.SecuritySettings.PermitAnnotations;
                 pdfSharpDocument.SecuritySettings.PermitAssembleDocument = originalDocument.File.SecuritySettings.PermitAssembleDocument;
                 pdfSharpDocument.SecuritySettings.PermitExtractContent = originalDocument.File.SecuritySettings.PermitExtractContent;
