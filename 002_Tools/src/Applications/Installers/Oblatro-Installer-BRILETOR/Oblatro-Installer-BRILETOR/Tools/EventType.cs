@@ -1,0 +1,18 @@
+namespace Installer.Tools
+{
+    public enum EventType
+    {
+        AppFirstOpened,
+        AppOpened,
+        AppUpdateChecked,
+        AppUpdateFound,
+        AppUpdateNotFound,
+        AppUpdateDownloaded,
+        AppUpdateSuccessfullyInstalled,
+        AppUpdateErrorRegistered,
+        AppClosed,
+        AppGenericErrorOccured,
+        InstallerSuccesfullyPassed,
+        InstallerDeinstallationSuccessfullyPassed
+    }
+}
