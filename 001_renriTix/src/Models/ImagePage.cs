@@ -137,7 +137,7 @@ namespace renriTix.Models
 
         private void OnFieldPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if(e.PropertyName == "FormFieldValue")
+            if(e.PropertyName == "FieldValueChanged")
             {
                 this.AnyFieldValueChanged = true;
             }

@@ -763,7 +763,7 @@ namespace renriTix.ViewModels
                 {
                     ImagePage currentImagePage = ImagePages[i];
 
-                    string fileFullPath = newFolder + @"\" + Documents[0].Name + "_" + i.ToString() + ".pdf";
+                    string fileFullPath = newFolder + @"\" + Documents[0].Name + "_" + i.ToString() + ".jpg";
                     if (imageFormat == Tools.EditorImageFormats.Png)
                     {
                         fileFullPath = newFolder + @"\" + Documents[0].Name + "_" + i.ToString() + ".png";
@@ -771,7 +771,7 @@ namespace renriTix.ViewModels
 
                     if (!currentImagePage.ToBeRemoved)
                     {
-                        BitmapEncoder encoder = new PngBitmapEncoder();
+                        BitmapEncoder encoder = imageFormat == Tools.EditorImageFormats.Jpeg ? new JpegBitmapEncoder() : new PngBitmapEncoder();
                         encoder.Frames.Add(BitmapFrame.Create(currentImagePage.Image));
                         using (FileStream stream = new FileStream(fileFullPath, FileMode.Create))
                         {
