@@ -511,6 +511,12 @@ namespace renriTix.Resources {
             }
         }
         
+        internal static string GeneratedFile {
+            get {
+                return ResourceManager.GetString("GeneratedFile", resourceCulture);
+            }
+        }
+        
         internal static string InfoTabGroupName {
             get {
                 return ResourceManager.GetString("InfoTabGroupName", resourceCulture);

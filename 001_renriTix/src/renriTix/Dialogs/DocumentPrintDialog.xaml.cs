@@ -140,7 +140,7 @@ namespace renriTix.Dialogs
         {
             if (DocumentPrintInfo.PrinterSettings.Copies <= 0)
             {
-                DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["printDocumentNumberOfCopiesInvalidMessage"], false);
+                DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["DialogDocumentPrintErrorCopiesGreaterThanOne"], false);
                 return;
             }
 
@@ -148,7 +148,7 @@ namespace renriTix.Dialogs
             {
                 if (DocumentPrintInfo.FromPage < 1 || DocumentPrintInfo.ToPage < 1)
                 {
-                    DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["printDocumentPageRangeInvalidMessage"], false);
+                    DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["DialogDocumentPrintErrorRangeGreaterThanZero"], false);
                     return;
                 }
             }
@@ -157,14 +157,14 @@ namespace renriTix.Dialogs
             {
                 if (DocumentPrintInfo.FromPage > Document.ImagePages.Count || DocumentPrintInfo.ToPage > Document.ImagePages.Count)
                 {
-                    DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["printDocumentPageRangeOutOfBoundsMessage"] + " " + Document.ImagePages.Count.ToString(), false);
+                    DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["DialogDocumentPrintError_RangeSmallerThanMax"] + " " + Document.ImagePages.Count.ToString(), false);
                     return;
                 }
             }
 
             if (SelectedPrintDocumentPageRange.Range == PrintDocumentPageRange.Range && DocumentPrintInfo.FromPage > DocumentPrintInfo.ToPage)
             {
-                DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["printDocumentPageRangeMismatchMessage"], false);
+                DialogService.OpenFeedbackDialog(renriTix.Tools.Language.Instance["DialogDocumentPrintErrorRangeNotPossible"], false);
                 return;
             }
 
@@ -175,8 +175,8 @@ namespace renriTix.Dialogs
         private void SetPrintPageRanges()
         {
             List<PrintDocumentPageRangeObject> ranges = new List<PrintDocumentPageRangeObject>();
-            ranges.Add(new PrintDocumentPageRangeObject { Range = PrintDocumentPageRange.All, Name = renriTix.Tools.Language.Instance["printAllPagesRange"] });
-            ranges.Add(new PrintDocumentPageRangeObject { Range = PrintDocumentPageRange.Range, Name = renriTix.Tools.Language.Instance["printSpecifiedPageRange"] });
+            ranges.Add(new PrintDocumentPageRangeObject { Range = PrintDocumentPageRange.All, Name = renriTix.Tools.Language.Instance["WordAll"] });
+            ranges.Add(new PrintDocumentPageRangeObject { Range = PrintDocumentPageRange.Range, Name = renriTix.Tools.Language.Instance["WordRange"] });
 
             PrintDocumentPageRangeOptions = ranges;
         }

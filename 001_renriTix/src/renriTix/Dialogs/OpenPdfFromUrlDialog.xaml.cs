@@ -25,7 +25,7 @@ namespace renriTix.Dialogs
 
             Uri uri = new Uri(this.url);
             String filename = Path.GetFileName(uri.LocalPath);
-            this.Text.Content = renriTix.Tools.Language.Instance["openPdfFromUrlDialogText"] + ". " + filename;
+            this.Text.Content = renriTix.Tools.Language.Instance["OpenPdfFromUrl"] + ". " + filename;
 
             System.Timers.Timer timer = new System.Timers.Timer(20000);
             timer.Elapsed += Timer_Elapsed;

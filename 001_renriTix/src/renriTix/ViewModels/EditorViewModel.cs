@@ -881,7 +881,7 @@ namespace renriTix.ViewModels
 
         public void Exit()
         {
-            if (DialogService.OpenFeedbackDialog(Tools.Language.Instance["EditedPdfsExit"], true))
+            if (DialogService.OpenFeedbackDialog(Tools.Language.Instance["EditorExitMessage"], true))
             {
                 CleanChangesOnExit();
                 EditorCanBeClosed?.Invoke(null);
