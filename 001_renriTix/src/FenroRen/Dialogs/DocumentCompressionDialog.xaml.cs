@@ -16,15 +16,10 @@ namespace renriTix.Dialogs
     using System.Windows.Media.Media3D;
     using System.Windows.Media.TextFormatting;
 
-    public class DocumentCompressionDialog : Window, IComponentConnector
+    public partial class DocumentCompressionDialog : Window
     {
         private long[] sizes;
         private int answer;
-        internal Label originalSize;
-        internal Label compressedSize;
-        internal Slider qualitySlider;
-        internal Button okButton;
-        private bool _contentLoaded;
 
         public long[] Sizes
         {
@@ -75,45 +70,6 @@ namespace renriTix.Dialogs
         private void okButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             this.DialogResult = new bool?(true);
-        }
-
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-                return;
-            this._contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new Uri("/renriTix;component/dialogs/compress/documentcompressiondialog.xaml", UriKind.Relative));
-        }
-
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.originalSize = (Label)target;
-                    break;
-                case 2:
-                    this.compressedSize = (Label)target;
-                    break;
-                case 3:
-                    this.qualitySlider = (Slider)target;
-                    this.qualitySlider.ValueChanged += new RoutedPropertyChangedEventHandler<double>(this.qualitySlider_ValueChanged);
-                    break;
-                case 4:
-                    this.okButton = (Button)target;
-                    this.okButton.Click += new RoutedEventHandler(this.okButton_Click);
-                    break;
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
         }
     }
 }

@@ -17,11 +17,8 @@ namespace renriTix.Dialogs
     using System.Windows.Media.Media3D;
     using System.Windows.Media.TextFormatting;
 
-    public class OpenedDocumentSelector : Window, IComponentConnector, IStyleConnector
+    public partial class OpenedDocumentSelector : Window
     {
-        internal Button saveButton;
-        private bool _contentLoaded;
-
         public OpenedDocumentSelector(ObservableCollection<Models.Document> openedDocuments)
         {
             this.InitializeComponent();
@@ -38,43 +35,6 @@ namespace renriTix.Dialogs
         private void Accept(object sender, System.Windows.RoutedEventArgs e)
         {
             this.DialogResult = true;
-        }
-
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-                return;
-            this._contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new Uri("/renriTix;component/dialogs/openeddocumentselector.xaml", UriKind.Relative));
-        }
-
-
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId == 2)
-            {
-                this.saveButton = (Button)target;
-                this.saveButton.Click += new RoutedEventHandler(this.Accept);
-            }
-            else
-                this._contentLoaded = true;
-        }
-
-
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        void IStyleConnector.Connect(int connectionId, object target)
-        {
-            if (connectionId != 1)
-                return;
-            ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.ToggleSelection);
         }
     }
 }

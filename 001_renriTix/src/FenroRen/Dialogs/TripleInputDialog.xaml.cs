@@ -18,11 +18,10 @@ namespace renriTix.Dialogs
     using System.Windows.Media.Media3D;
     using System.Windows.Media.TextFormatting;
 
-    public class TripleInputDialog : Window, IComponentConnector
+    public partial class TripleInputDialog : Window
     {
         private string message;
         private TripleInput selectedInput;
-        private bool _contentLoaded;
 
         public string Message
         {
@@ -51,40 +50,6 @@ namespace renriTix.Dialogs
             if (Enum.TryParse<TripleInput>((sender as System.Windows.Controls.Button).Tag.ToString(), true, out TripleInput selectedInput))
                 this.SelectedInput = selectedInput;
             this.DialogResult = new bool?(true);
-        }
-
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-                return;
-            this._contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new Uri("/renriTix;component/dialogs/frmtripleinput.xaml", UriKind.Relative));
-        }
-
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
-                    break;
-                case 2:
-                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
-                    break;
-                case 3:
-                    ((System.Windows.Controls.Button)target).Click += new RoutedEventHandler(this.Button_Click);
-                    break;
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
         }
     }
 }
