@@ -1,0 +1,6 @@
+namespace renriTix.Interfaces
+{
+    public interface IViewModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+namespace renriTix.Tools
+{
+    public class ParameterNames
+    {
+        public string InstallerId { get; set; }
+        public string SoftwareId { get; set; }
+        public string Source { get; set; }
+        public string EventName { get; set; }
+        public string ErrorMessage { get; set; }
+        public string FatalError { get; set; }
+        public string CurrentVersion { get; set; }
+        public string NewVersion { get; set; }
+        public string FingerPrint { get; set; }
+        public string OS { get; set; }
+        public string OSBits { get; set; }
+        public string SystemLanguage { get; set; }
+        public string DefaultBrowser { get; set; }
+        public string CampaignId { get; set; }
+    }
+}
