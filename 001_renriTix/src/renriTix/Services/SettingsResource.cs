@@ -13,7 +13,7 @@ namespace renriTix.Services
         public const string SetAutomaticUpdatesQuery = "INSERT INTO Settings (Type, Value) VALUES (@type, @value)";
         public const string DeleteAutomaticUpdatesQuery = "DELETE FROM Settings WHERE Type = @type";
 
-        public const string SetOpenedDocumentsPathsQuery = "INSERT INTO Settings (Type, Value) VALUES (@type, @value)";
+        public const string SetOpenedDocumentsPathsQuery = "INSERT INTO Settings (Type, Value) VALUES (@Type, @value)";
         public const string GetOpenedDocumentsPathsQuery = "SELECT Value AS DocumentPath FROM Settings WHERE Type = 'OpenedDocumentsPaths' AND Value <> ''";
         public const string DeleteOpenedDocumentsPathsQuery = "DELETE FROM Settings WHERE Type = 'OpenedDocumentsPaths'";
         public const string SetDocumentPathQuery = "INSERT INTO Settings (Type, Value) VALUES ('OpenedDocumentsPaths', @documentPath)";
