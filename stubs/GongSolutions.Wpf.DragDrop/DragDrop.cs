@@ -48,14 +48,14 @@ namespace GongSolutions.Wpf.DragDrop
     {
       ItemsControl itemsControl = (ItemsControl) d;
       itemsControl.AllowDrop = (bool) e.NewValue;
-      itemsControl.DragOver -= OnDragOver;
+      itemsControl.PreviewDragOver -= OnDragOver;
       itemsControl.DragLeave -= OnDragLeave;
-      itemsControl.Drop -= OnDrop;
+      itemsControl.PreviewDrop -= OnDrop;
       if (!(bool) e.NewValue)
         return;
-      itemsControl.DragOver += OnDragOver;
+      itemsControl.PreviewDragOver += OnDragOver;
       itemsControl.DragLeave += OnDragLeave;
-      itemsControl.Drop += OnDrop;
+      itemsControl.PreviewDrop += OnDrop;
     }
 
     private static void OnMouseDown(object sender, MouseButtonEventArgs e)
