@@ -13,7 +13,7 @@ namespace renriTix.Tests
         public DataStorageTests()
         {
             // DataStorage keeps its database under LocalApplicationData, which is $XDG_DATA_HOME here.
-            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "home"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(folder, "home"));
         }
 
