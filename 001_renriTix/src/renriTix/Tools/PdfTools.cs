@@ -120,7 +120,7 @@ namespace renriTix.Tools
       }
     }
 
-    private static void SetTypeAndValue(PdfField pdfField)
+    public static void SetTypeAndValue(PdfField pdfField)
     {
       if (pdfField.Field is PdfTextField)
       {
