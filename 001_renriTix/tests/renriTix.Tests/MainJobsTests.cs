@@ -50,13 +50,14 @@ namespace renriTix.Tests
         }
 
         [Fact]
-        public void CreatePdfFromImagesMakesAPagePerImageOfItsSize()
+        public void CreatePdfFromImagesMakesAPagePerReadableImageOfItsSize()
         {
             string folder = Path.Combine(Path.GetTempPath(), "renriTix-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            string[] images = { Path.Combine(folder, "a.bmp"), Path.Combine(folder, "b.bmp") };
+            string[] images = { Path.Combine(folder, "a.bmp"), Path.Combine(folder, "c.gif"), Path.Combine(folder, "b.bmp") };
             File.WriteAllBytes(images[0], Bitmap24(4, 2));
-            File.WriteAllBytes(images[1], Bitmap24(3, 5));
+            File.WriteAllText(images[1], "GIF89a"); // a format PDFsharp does not read is left out
+            File.WriteAllBytes(images[2], Bitmap24(3, 5));
 
             PdfDocument pdf = MainViewModel.CreatePdfFromImages(images);
 

@@ -476,7 +476,16 @@ namespace renriTix.ViewModels
             PdfDocument pdf = new PdfDocument();
             foreach (string filename in filenames)
             {
-                XImage image = XImage.FromFile(filename);
+                XImage image;
+                try
+                {
+                    image = XImage.FromFile(filename);
+                }
+                // Image formats PDFsharp does not read are left out
+                catch (InvalidOperationException)
+                {
+                    continue;
+                }
                 PdfPage page = pdf.AddPage();
                 page.Width = XUnit.FromPoint(image.PointWidth);
                 page.Height = XUnit.FromPoint(image.PointHeight);
@@ -491,10 +500,13 @@ namespace renriTix.ViewModels
             string[] filenames = DialogService.OpenImagesExplorer();
             if (filenames == null)
                 return;
+            PdfDocument pdf = CreatePdfFromImages(filenames);
+            if (pdf.PageCount == 0)
+                return;
             string path = DialogService.SaveDocumentExplorer(Path.ChangeExtension(filenames[0], ".pdf"));
             if (string.IsNullOrWhiteSpace(path))
                 return;
-            CreatePdfFromImages(filenames).Save(path);
+            pdf.Save(path);
             OpenDocument(path);
             ShowFeedback(FeedbackTypes.PdfCreated, path);
         }
