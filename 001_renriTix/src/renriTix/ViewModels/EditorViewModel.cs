@@ -107,7 +107,7 @@ namespace renriTix.ViewModels
             ExitCommand = new ExitCommand(this);
         }
 
-        public string DocumentPathWithSuffix(string path, string suffix)
+        public static string DocumentPathWithSuffix(string path, string suffix)
         {
             return Path.ChangeExtension(Path.ChangeExtension(path, null) + suffix, ".pdf");
         }

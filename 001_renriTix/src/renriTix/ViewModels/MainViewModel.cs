@@ -117,11 +117,6 @@ namespace renriTix.ViewModels
             CloseFeedbackCommand = new RelayCommand(p => FeedbackMessage = null);
         }
 
-        private static string DocumentPathWithSuffix(string path, string suffix)
-        {
-            return Path.ChangeExtension(Path.ChangeExtension(path, null) + suffix, ".pdf");
-        }
-
         private static PdfDocument OpenCopy(Document document, string password)
         {
             return PdfReader.Open(document.ActualFile, password, PdfDocumentOpenMode.Modify);
@@ -247,7 +242,7 @@ namespace renriTix.ViewModels
             if (option == SavingOptions.SaveOnSame)
                 path = document.Path;
             else if (option == SavingOptions.SaveOnNew)
-                path = DialogService.SaveDocumentExplorer(DocumentPathWithSuffix(document.Path, suffix));
+                path = DialogService.SaveDocumentExplorer(EditorViewModel.DocumentPathWithSuffix(document.Path, suffix));
             if (string.IsNullOrWhiteSpace(path))
                 return null;
             if (path == document.Path)
@@ -514,7 +509,7 @@ namespace renriTix.ViewModels
         public void CreateDocumentCopy()
         {
             Document document = CurrentDocument;
-            string path = DialogService.SaveDocumentExplorer(DocumentPathWithSuffix(document.Path, "_copy"));
+            string path = DialogService.SaveDocumentExplorer(EditorViewModel.DocumentPathWithSuffix(document.Path, "_copy"));
             if (string.IsNullOrWhiteSpace(path))
                 return;
             document.ActualFile.Position = 0;
