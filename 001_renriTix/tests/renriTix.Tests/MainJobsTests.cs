@@ -67,6 +67,31 @@ namespace renriTix.Tests
             Directory.Delete(folder, true);
         }
 
+        [Fact]
+        public void HasPdfFieldsTellsAPdfWithAFormFromOneWithout()
+        {
+            PdfDocument plain = new PdfDocument();
+            plain.AddPage();
+            Assert.False(new Document { File = plain }.HasPdfFields);
+
+            PdfDocument form = new PdfDocument();
+            form.AddPage();
+            PdfDictionary field = new PdfDictionary(form);
+            field.Elements["/FT"] = new PdfName("/Tx");
+            field.Elements["/T"] = new PdfString("name");
+            form.Internals.AddObject(field);
+            PdfDictionary acroForm = new PdfDictionary(form);
+            acroForm.Elements["/Fields"] = new PdfArray(form, field);
+            form.Internals.Catalog.Elements["/AcroForm"] = acroForm;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                form.Save(stream, false);
+                PdfDocument opened = PdfReader.Open(stream, PdfDocumentOpenMode.Modify);
+                Assert.True(new Document { File = opened }.HasPdfFields);
+                Assert.Single(opened.AcroForm.Fields);
+            }
+        }
+
         // A white 24-bit BMP of the given size, without resolution (72 dpi).
         static byte[] Bitmap24(int width, int height)
         {

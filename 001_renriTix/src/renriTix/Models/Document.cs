@@ -208,7 +208,7 @@ namespace renriTix.Models
         /// </summary>
         public bool HasPdfFields
         {
-            get { return this.File.AcroForm != null; }
+            get { return this.File.Internals.Catalog.Elements.ContainsKey("/AcroForm"); }
         }
 
         #endregion PUBLIC_PROPERTIES ===============================================================

@@ -91,6 +91,8 @@ namespace renriTix.Tools
 
     private static void ProcessAcroFields(Document document)
     {
+      if (!document.HasPdfFields)
+        return;
       PdfAcroForm acroForm = document.File.AcroForm;
       if (acroForm == null)
         return;
