@@ -32,6 +32,7 @@ namespace renriTix
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            PdfSharp.Fonts.GlobalFontSettings.UseWindowsFontsUnderWindows = true;
             string[] args = NativeMethods.CommandLineToArgvW(Environment.CommandLine);
             instanceMutex = new Mutex(true, InstanceName, out bool firstInstance);
             if (!firstInstance)
