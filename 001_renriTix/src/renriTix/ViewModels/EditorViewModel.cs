@@ -114,7 +114,7 @@ namespace renriTix.ViewModels
 
         public PdfDocument CloneDocument(Document document)
         {
-            PdfDocument originalDocument = PdfReader.Open(document.ActualFile, document.Password, PdfDocumentOpenMode.Import);
+            PdfDocument originalDocument = PdfReader.Open(document.ActualFile, document.Password, PdfDocumentOpenMode.Modify);
             int totalPageCount = originalDocument.Pages.Count;
             return originalDocument;
         }
