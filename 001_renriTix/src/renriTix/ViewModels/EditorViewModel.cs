@@ -256,7 +256,6 @@ namespace renriTix.ViewModels
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
                             bitmap.StreamSource = stream;                       
                             bitmap.EndInit();
-                            bitmaps.Add(bitmap);                            
 
                             // Also create pdf pages | Pdfclown and PDFSharp Loading and converting images seems very unstable, so I manually convert to pdf
                             // Create a pdf page from image
@@ -278,10 +277,12 @@ namespace renriTix.ViewModels
                         PrimitiveComposer composer = new PrimitiveComposer(page);
                         composer.ShowXObject(xObject, new PointF(0, 0));     // Position of the image
                         composer.Flush();
+                        bitmaps.Add(bitmap);
                     }
                     // On some image formats
                     catch (NotSupportedException) { }
                     catch (FileNotFoundException) { }
+                    catch (InvalidOperationException) { }
                 }
                 
                 if (bitmaps.Count > 0)
