@@ -125,7 +125,7 @@ namespace renriTix.ViewModels
         private static IEnumerable<PdfDictionary> GetJpegImages(PdfDocument pdf)
         {
             return pdf.Internals.GetAllObjects().OfType<PdfDictionary>()
-                .Where(o => o.Elements.GetName("/Subtype") == "/Image" && o.Elements.GetName("/Filter") == "/DCTDecode");
+                .Where(o => o.Elements.GetName("/Subtype") == "/Image" && o.Elements["/Filter"] is PdfName filter && filter.Value == "/DCTDecode");
         }
 
         public async void RunPlaceholderAction(PlaceholderActions action)
