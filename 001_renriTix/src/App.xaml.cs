@@ -81,7 +81,8 @@ namespace renriTix
                 else if (File.Exists(arg))
                     paths.Add(arg);
             }
-            mainViewModel.OpenDocuments(paths);
+            if (paths.Count > 0)
+                mainViewModel.OpenDocuments(paths);
             MainWindow.Activate();
             return paths.Count > 0;
         }
