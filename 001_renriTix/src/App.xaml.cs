@@ -43,8 +43,7 @@ namespace renriTix
             }
             Task.Run(ListenToOtherInstances);
 
-            if (DataStorage.IsLanguageStored())
-                Language.Change(DataStorage.GetLanguage());
+            Language.Change(DataStorage.GetLanguage());
             StartEvents();
             DispatcherUnhandledException += App_DispatcherUnhandledException;
 
