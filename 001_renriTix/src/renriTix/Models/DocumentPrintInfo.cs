@@ -6,7 +6,7 @@ namespace renriTix.Models
     /// <summary>
     /// A class that holds the document's printing info.
     /// </summary>
-    public class DocumentPrintInfo
+    public class DocumentPrintInfo : INotifyPropertyChanged
     {
         /// <value>
         /// Component used (System.Drawing.Printing.PrinterSettings).
