@@ -220,8 +220,8 @@ namespace renriTix.ViewModels
                 TripleInput input = DialogService.OpenTripleInputDialog(Language.Instance["DocumentFieldChangesUnsavedChangesWhenExiting"]);
                 if (input == TripleInput.Cancel)
                     return;
-                if (input == TripleInput.Yes)
-                    SaveDocument(document, WritePdfFields(document), "_edited", FeedbackTypes.PdfSaved);
+                if (input == TripleInput.Yes && SaveDocument(document, WritePdfFields(document), "_edited", FeedbackTypes.PdfSaved) == null)
+                    return;
             }
             RemoveDocument(document);
             DataStorage.UpdateOpenedDocumentsPaths(OpenedDocuments.Select(d => d.Path).ToList());
