@@ -110,7 +110,7 @@ namespace renriTix.ViewModels
             ZoomInCommand = new RelayCommand(p => Zoom(ViewerSettings.Zoom + 1));
             ZoomOutCommand = new RelayCommand(p => Zoom(ViewerSettings.Zoom - 1));
             DefaultSizeCommand = new RelayCommand(p => Zoom(0));
-            MatchWidthCommand = new RelayCommand(p => ViewerSettings.MaxWidth = ViewerSettings.ContainerWidth);
+            MatchWidthCommand = new RelayCommand(p => ViewerSettings.MaxWidth = ViewerSettings.ContainerWidth, documentOpened);
             ExitFullscreenCommand = new RelayCommand(p => Fullscreen = false);
             PlaceholderCommand = new RelayCommand(p => RunPlaceholderAction((PlaceholderActions)p));
             OpenPathCommand = new RelayCommand(p => Process.Start(new ProcessStartInfo((string)p) { UseShellExecute = true }));
