@@ -104,7 +104,7 @@ namespace renriTix.ViewModels
             CreateFromImagesCommand = new RelayCommand(p => CreateFromImages());
             CreateCopyCommand = new RelayCommand(p => CreateDocumentCopy(), documentOpened);
             SettingsCommand = new RelayCommand(p => OpenGeneralSettings());
-            EditDocumentCommand = new RelayCommand(p => DialogService.OpenEditorWindow(this));
+            EditDocumentCommand = new RelayCommand(p => DialogService.OpenEditorWindow(this), documentOpened);
             SavePdfFieldsCommand = new RelayCommand(p => SavePdfFields(), fieldsShown);
             RevertPdfFieldsCommand = new RelayCommand(p => RevertPdfFields(), fieldsShown);
             ZoomInCommand = new RelayCommand(p => Zoom(ViewerSettings.Zoom + 1));
