@@ -405,8 +405,10 @@ namespace renriTix.ViewModels
                     document.Information.Producer = "renriTix - http://anypdfonline.com/";
 
                     PageManager pageManager = new PageManager(document);
-                    imagePage.PdfClownPage.Rotation = ConvertDegreesToPdfClownRotation(imagePage.PdfClownPage.Rotation, imagePage.RotationAngle);
+                    RotationEnum rotation = imagePage.PdfClownPage.Rotation;
+                    imagePage.PdfClownPage.Rotation = ConvertDegreesToPdfClownRotation(rotation, imagePage.RotationAngle);
                     pageManager.Add(new List<Page>() { imagePage.PdfClownPage });
+                    imagePage.PdfClownPage.Rotation = rotation;
                     clonedFile.Save(filename, SerializationModeEnum.Standard);
                     
                     DialogService.OpenFeedbackDialog(Path.GetFileName(filename) + Tools.Language.Instance["GeneratedFile"], false);
@@ -710,8 +712,10 @@ namespace renriTix.ViewModels
                 ImagePage pageInfo = ImagePages[i];
                 if (!pageInfo.ToBeRemoved)
                 {                                        
-                    pageInfo.PdfClownPage.Rotation = ConvertDegreesToPdfClownRotation(pageInfo.PdfClownPage.Rotation, pageInfo.RotationAngle);
+                    RotationEnum rotation = pageInfo.PdfClownPage.Rotation;
+                    pageInfo.PdfClownPage.Rotation = ConvertDegreesToPdfClownRotation(rotation, pageInfo.RotationAngle);
                     pageManager.Add(new List<Page>() { pageInfo.PdfClownPage });
+                    pageInfo.PdfClownPage.Rotation = rotation;
                 }
             }
 
