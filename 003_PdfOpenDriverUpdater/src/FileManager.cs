@@ -90,12 +90,18 @@ namespace AutoUpdater
 
         public static Boolean DeleteFile(String filePath) 
         {
-            if (!string.IsNullOrWhiteSpace(filePath) && File.Exists(filePath))
+            try
             {
-                File.Delete(filePath);
-                return true;
+                if (!string.IsNullOrWhiteSpace(filePath) && File.Exists(filePath))
+                {
+                    File.Delete(filePath);
+                    return true;
+                }
+                return false;
+            } catch
+            {
+                return false;
             }
-            return false;
         }
 
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
+using System.Web;
 
 namespace AutoUpdater
 {
@@ -80,7 +81,7 @@ namespace AutoUpdater
                         break;
                     case EventType.UpdateFailed:
                         json += "\"" + config.Server.Parameters.EventName + "\"" + ":" + "\"" + config.Server.Events.UpdateFailed + "\"" + ",";
-                        json += "\"" + config.Server.Parameters.ErrorName + "\"" + ":" + "\"" + errorMessage + "\"" + ",";
+                        json += "\"" + config.Server.Parameters.ErrorName + "\"" + ":" + "\"" + HttpUtility.JavaScriptStringEncode(errorMessage) + "\"" + ",";
                         json += "\"" + config.Server.Parameters.CurrentVersionName + "\"" + ":" + "\"" + config.Exe.CurrentVersion + "\"";
                         break;
                 }

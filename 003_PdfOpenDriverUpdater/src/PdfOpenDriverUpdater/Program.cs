@@ -201,10 +201,11 @@ namespace AutoUpdater
             }
         }
 
-        static bool StopProcessReplaceFilesAndStartProcess(string dhtPath, string oldFilesFolder, string newFilesFolder)
+        internal static bool StopProcessReplaceFilesAndStartProcess(string dhtPath, string oldFilesFolder, string newFilesFolder)
         {
             // Opreste aplicatia
             ProcessManager.StopRunningProcesses(Path.GetFileNameWithoutExtension(dhtPath));
+            bool replaced = true;
             // obtin toate numele documentelor , 
             string[] fileNames = Directory.GetFiles(newFilesFolder);
             foreach (string fileName in fileNames)
@@ -214,13 +215,13 @@ namespace AutoUpdater
                 // Sterge vechiul fisier
                 FileManager.DeleteFile(Path.Combine(oldFilesFolder, currentFileName));
                 // Muta noul fisier
-                FileManager.MoveFile(Path.Combine(newFilesFolder, currentFileName),
+                replaced &= FileManager.MoveFile(Path.Combine(newFilesFolder, currentFileName),
                                       Path.Combine(oldFilesFolder, currentFileName));
             }
             // Porneste aplicatia
             ProcessManager.StartProcess(dhtPath);
 
-            return true;
+            return replaced;
         }
 
         internal static void FileAndFolderCleanup(string path, string[] items)

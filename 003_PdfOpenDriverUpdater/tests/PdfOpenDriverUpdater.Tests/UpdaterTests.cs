@@ -132,6 +132,22 @@ namespace PdfOpenDriverUpdater.Tests
 
             Assert.Equal("{\"userid\":\"user1\",\"eventname\":\"update_found\",\"urlName\":\"" + server.Url +
                 "update.json\",\"currentVersion\":\"1.0.0.0\",\"newVersion\":\"2.0.0.0\"}", Assert.Single(server.Posts));
+
+            HttpManager.ReportEvent(EventType.UpdateFailed, config, "cannot move \"Viewer.exe\" to C:\\App");
+
+            Assert.Equal("{\"userid\":\"user1\",\"eventname\":\"update_failed\",\"errorMessage\":\"cannot move \\\"Viewer.exe\\\" to C:\\\\App\"," +
+                "\"currentVersion\":\"1.0.0.0\"}", server.Posts[1]);
+        }
+
+        [Fact]
+        public void FileThatCannotBeReplaced_GivesFailure()
+        {
+            string newFiles = Path.Combine(folder, "new");
+            Directory.CreateDirectory(newFiles);
+            File.WriteAllText(Path.Combine(newFiles, "readme.txt"), "new");
+            Directory.CreateDirectory(Path.Combine(folder, "readme.txt"));
+
+            Assert.False(Program.StopProcessReplaceFilesAndStartProcess(appPath, folder, newFiles));
         }
 
         [Fact]
