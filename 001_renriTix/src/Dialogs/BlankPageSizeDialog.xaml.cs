@@ -79,6 +79,7 @@ namespace renriTix.Dialogs
                 bitmapImage.StreamSource = memory;
                 bitmapImage.EndInit();
             }
+            newImage.Dispose();
 
             BlankImage = bitmapImage;
         }

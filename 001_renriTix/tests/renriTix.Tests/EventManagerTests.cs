@@ -60,7 +60,7 @@ namespace renriTix.Tests
             Assert.Equal(HttpMethod.Post, handler.Request.Method);
             Assert.Equal("http://127.0.0.1:9/events", handler.Request.RequestUri.ToString());
             Assert.Equal("application/json", handler.Request.Content.Headers.ContentType.MediaType);
-            Assert.Equal("{\"EventName\":\"AppUpdateErrorRegistered\",\"SoftwareId\":\"sw1\",\"NewVersion\":\"2.0\",\"ErrorMessage\":\"disk+full\",\"CurrentVersion\":\"1.2.3\",}", handler.Body);
+            Assert.Equal("{\"EventName\":\"AppUpdateErrorRegistered\",\"SoftwareId\":\"sw1\",\"NewVersion\":\"2.0\",\"ErrorMessage\":\"disk+full\",\"CurrentVersion\":\"1.2.3\"}", handler.Body);
         }
 
         [Fact]

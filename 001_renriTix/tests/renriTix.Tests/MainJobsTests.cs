@@ -92,6 +92,22 @@ namespace renriTix.Tests
             }
         }
 
+        [Fact]
+        public void EditorNewEditAfterUndoLeavesNothingToRedo()
+        {
+            EditorViewModel editor = new EditorViewModel(new System.Collections.ObjectModel.ObservableCollection<Document>());
+            ImagePage page = new ImagePage();
+            editor.RotatePageLeft(page);
+            editor.Undo();
+            Assert.True(editor.CanRedo());
+
+            editor.RotatePageRight(page);
+            editor.Redo();
+
+            Assert.False(editor.CanRedo());
+            Assert.Equal(90, page.RotationAngle);
+        }
+
         // A white 24-bit BMP of the given size, without resolution (72 dpi).
         static byte[] Bitmap24(int width, int height)
         {

@@ -30,6 +30,7 @@ namespace renriTix.Dialogs
             System.Timers.Timer timer = new System.Timers.Timer(20000);
             timer.Elapsed += Timer_Elapsed;
             timer.Start();
+            Closed += (sender, e) => timer.Dispose();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)

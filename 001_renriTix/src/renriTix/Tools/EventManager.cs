@@ -147,7 +147,7 @@ namespace renriTix.Tools
 					postData += "\"" + config.Parameters.InstallerId + "\":\"" + data.InstallerId + "\",";
 					break;
 			}
-			postData += "}";
+			postData = postData.TrimEnd(',') + "}";
 
 			return postData;
 		}

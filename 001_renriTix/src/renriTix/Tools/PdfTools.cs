@@ -76,6 +76,7 @@ namespace renriTix.Tools
           imageSourceFromPdfium.EndInit();
           imageSourceFromPdfium.Freeze();
         }
+        fromPdfium.Dispose();
         ImagePage imagePage = new ImagePage()
         {
           PdfPage = document.File.Pages[pageNumber],
@@ -207,6 +208,7 @@ namespace renriTix.Tools
           encoder = ImageCodecInfo.GetImageEncoders()[index];
       }
       image.Save((Stream) memoryStream, encoder, encoderParameters);
+      image.Dispose();
       memoryStream.Position = 0L;
       return org.pdfclown.documents.contents.entities.Image.Get((Stream) memoryStream);
     }

@@ -389,6 +389,7 @@ namespace renriTix.ViewModels
                 bitmapImage.StreamSource = memory;
                 bitmapImage.EndInit();                
             }
+            image.Dispose();
             return bitmapImage;
         }
 
@@ -573,6 +574,7 @@ namespace renriTix.ViewModels
                 NewPosition = newPosition
             };
             UndoStairs.Add(editorStep);
+            RedoStairs.Clear();
         }
 
         public void Undo()
