@@ -8,7 +8,7 @@ using Xunit;
 
 namespace renriTix.Tests
 {
-    public class MainJobsTests
+    public class ViewModelTests
     {
         static byte[] ProtectAndSave(DocumentProtection protection)
         {
