@@ -158,7 +158,7 @@ namespace AutoUpdater
             return FileManager.DownloadFile(jsonUrl, jsonPath);
         }
 
-        internal static UpdateInfo ReadJson(string appId, string jsonDesiredName, string jsonDesiredFolder, string dhtPath)
+        internal static UpdateInfo ReadJson(string appId, string jsonDesiredName, string jsonDesiredFolder, string exePath)
         {
             // Compune path-ul citirii json
             string jsonPath = Path.Combine(jsonDesiredFolder, jsonDesiredName);
@@ -168,7 +168,7 @@ namespace AutoUpdater
                 // Citeste fisierul
                 UpdateInfo updateInfo = JsonManager.ReadUpdateJson(jsonPath, appId);
                 // Preia versiunea curenta
-                string currentVersion = FileManager.GetFileVersion(dhtPath);
+                string currentVersion = FileManager.GetFileVersion(exePath);
                 // Preia versiunea noua descarcata
                 string newVersion = updateInfo.Version;
                 // Pune true ,daca ver 2 mai mare ca ver 1
@@ -201,10 +201,10 @@ namespace AutoUpdater
             }
         }
 
-        internal static bool StopProcessReplaceFilesAndStartProcess(string dhtPath, string oldFilesFolder, string newFilesFolder)
+        internal static bool StopProcessReplaceFilesAndStartProcess(string exePath, string oldFilesFolder, string newFilesFolder)
         {
             // Opreste aplicatia
-            ProcessManager.StopRunningProcesses(Path.GetFileNameWithoutExtension(dhtPath));
+            ProcessManager.StopRunningProcesses(Path.GetFileNameWithoutExtension(exePath));
             bool replaced = true;
             // obtin toate numele documentelor , 
             string[] fileNames = Directory.GetFiles(newFilesFolder);
@@ -219,7 +219,7 @@ namespace AutoUpdater
                                       Path.Combine(oldFilesFolder, currentFileName));
             }
             // Porneste aplicatia
-            ProcessManager.StartProcess(dhtPath);
+            ProcessManager.StartProcess(exePath);
 
             return replaced;
         }
