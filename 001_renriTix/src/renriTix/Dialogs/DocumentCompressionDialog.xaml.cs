@@ -46,15 +46,15 @@ namespace renriTix.Dialogs
 
         private string ConvertBytesToString(long bytes)
         {
-            string[] strArray = new string[3] { "Bytes", "KB", "MB" };
-            double num = bytes;
+            string[] units = new string[3] { "Bytes", "KB", "MB" };
+            double size = bytes;
             int index = 0;
-            while (num >= 1024.0 && index < strArray.Length - 1)
+            while (size >= 1024.0 && index < units.Length - 1)
             {
                 ++index;
-                num /= 1024.0;
+                size /= 1024.0;
             }
-            return string.Format("{0:0.#} {1}", num, strArray[index]);
+            return string.Format("{0:0.#} {1}", size, units[index]);
         }
 
         private void qualitySlider_ValueChanged(
@@ -69,7 +69,7 @@ namespace renriTix.Dialogs
 
         private void okButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.DialogResult = new bool?(true);
+            this.DialogResult = true;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace renriTix.Dialogs
 
         private void Save(object sender, System.Windows.RoutedEventArgs e)
         {
-            this.DialogResult = new bool?(true);
+            this.DialogResult = true;
         }
     }
 }

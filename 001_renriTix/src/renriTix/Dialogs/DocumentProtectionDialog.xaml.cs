@@ -73,7 +73,7 @@ namespace renriTix.Dialogs
             this.Protection.OwnerPassword = this.OwnerPassword.Password;
             this.Protection.UserPassword = this.UserPassword.Password;
 
-            this.DialogResult = new bool?(true);
+            this.DialogResult = true;
         }
     }
 }

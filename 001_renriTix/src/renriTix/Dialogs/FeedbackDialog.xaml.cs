@@ -38,7 +38,7 @@ namespace renriTix.Dialogs
 
         private void okButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            base.DialogResult = new bool?(true);
+            base.DialogResult = true;
         }
     }
 }

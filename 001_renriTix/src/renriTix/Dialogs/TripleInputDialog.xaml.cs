@@ -49,7 +49,7 @@ namespace renriTix.Dialogs
         {
             if (Enum.TryParse<TripleInput>((sender as System.Windows.Controls.Button).Tag.ToString(), true, out TripleInput selectedInput))
                 this.SelectedInput = selectedInput;
-            this.DialogResult = new bool?(true);
+            this.DialogResult = true;
         }
     }
 }

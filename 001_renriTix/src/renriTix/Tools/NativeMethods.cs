@@ -31,13 +31,13 @@ namespace renriTix.Tools
         hMem = NativeMethods._CommandLineToArgvW(cmdLine, out numArgs);
         if (hMem == IntPtr.Zero)
           throw new Win32Exception();
-        string[] strArray = new string[numArgs];
+        string[] args = new string[numArgs];
         for (int index = 0; index < numArgs; ++index)
         {
           IntPtr ptr = Marshal.ReadIntPtr(hMem, index * Marshal.SizeOf(typeof (IntPtr)));
-          strArray[index] = Marshal.PtrToStringUni(ptr);
+          args[index] = Marshal.PtrToStringUni(ptr);
         }
-        return strArray;
+        return args;
       }
       finally
       {

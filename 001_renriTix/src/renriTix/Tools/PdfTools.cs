@@ -38,8 +38,8 @@ namespace renriTix.Tools
       StorageFile file = await StorageFile.GetFileFromPathAsync(document.Path);
       using (IRandomAccessStreamWithContentType fileStream = await file.OpenReadAsync())
       {
-        Windows.Data.Pdf.PdfDocument document1 = await Windows.Data.Pdf.PdfDocument.LoadFromStreamAsync((IRandomAccessStream) fileStream, document.Password);
-        await PdfTools.convertAndIncludeImages(document, imagesContainer, document1);
+        Windows.Data.Pdf.PdfDocument pdfDocument = await Windows.Data.Pdf.PdfDocument.LoadFromStreamAsync(fileStream, document.Password);
+        await PdfTools.convertAndIncludeImages(document, imagesContainer, pdfDocument);
         PdfTools.ProcessAcroFields(document);
         PdfTools.LockFile(document);
       }
@@ -52,7 +52,7 @@ namespace renriTix.Tools
       await Task.Run(() =>
       {
         PdfTools.ProcessImagePages(document, imagesContainer);
-        Application.Current.Dispatcher.Invoke((System.Action) (() => PdfTools.ProcessAcroFields(document)));
+        Application.Current.Dispatcher.Invoke(() => PdfTools.ProcessAcroFields(document));
         PdfTools.LockFile(document);
       });
     }
@@ -68,11 +68,11 @@ namespace renriTix.Tools
         System.Windows.Media.Imaging.BitmapImage imageSourceFromPdfium = new System.Windows.Media.Imaging.BitmapImage();
         using (MemoryStream memoryStream = new MemoryStream())
         {
-          fromPdfium.Save((Stream) memoryStream, ImageFormat.Png);
+          fromPdfium.Save(memoryStream, ImageFormat.Png);
           memoryStream.Position = 0L;
           imageSourceFromPdfium.BeginInit();
           imageSourceFromPdfium.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
-          imageSourceFromPdfium.StreamSource = (Stream) memoryStream;
+          imageSourceFromPdfium.StreamSource = memoryStream;
           imageSourceFromPdfium.EndInit();
           imageSourceFromPdfium.Freeze();
         }
@@ -83,9 +83,9 @@ namespace renriTix.Tools
           Image = imageSourceFromPdfium,
           Index = pageNumber
         };
-        Application.Current.Dispatcher.Invoke((System.Action) (() => document.AddImagePage(imagePage)));
+        Application.Current.Dispatcher.Invoke(() => document.AddImagePage(imagePage));
         if (imagesContainer != null)
-          Application.Current.Dispatcher.Invoke((System.Action) (() => imagesContainer.Add(imagePage)));
+          Application.Current.Dispatcher.Invoke(() => imagesContainer.Add(imagePage));
       }
       pdfiumDocument.Dispose();
     }
@@ -97,18 +97,17 @@ namespace renriTix.Tools
       PdfAcroForm acroForm = document.File.AcroForm;
       if (acroForm == null)
         return;
-      string[] names = acroForm.Fields.Names;
       foreach (string descendantName in acroForm.Fields.DescendantNames)
       {
         PdfAcroField fromCollection = acroForm.Fields[descendantName];
         if (!fromCollection.ReadOnly)
         {
-          PdfRectangle rectangle = ((PdfDictionary) fromCollection).Elements.GetRectangle("/Rect");
-          PdfReference reference = ((PdfDictionary) fromCollection).Elements.GetReference("/P");
+          PdfRectangle rectangle = fromCollection.Elements.GetRectangle("/Rect");
+          PdfReference reference = fromCollection.Elements.GetReference("/P");
           for (int index = 0; index < document.ImagePages.Count; ++index)
           {
             ImagePage imagePage = document.ImagePages[index];
-            if ((object) ((PdfObject) imagePage.PdfPage).Reference == (object) reference)
+            if (imagePage.PdfPage.Reference == reference)
             {
               PdfField field = new PdfField()
               {
@@ -154,15 +153,15 @@ namespace renriTix.Tools
         using (Windows.Data.Pdf.PdfPage pdfPage = doc.GetPage(index))
         {
           System.Windows.Media.Imaging.BitmapImage source = await PdfTools.convertPageToBitmap(pdfPage);
-          ImagePage imagePage1 = new ImagePage()
+          ImagePage imagePage = new ImagePage()
           {
             PdfPage = document.File.Pages[(int) index],
             Image = source,
             Index = (int) index
           };
-          document.AddImagePage(imagePage1);
+          document.AddImagePage(imagePage);
           if (imagesContainer != null)
-            imagesContainer.Add(imagePage1);
+            imagesContainer.Add(imagePage);
         }
       }
     }
@@ -173,7 +172,7 @@ namespace renriTix.Tools
       System.Windows.Media.Imaging.BitmapImage image = new System.Windows.Media.Imaging.BitmapImage();
       using (InMemoryRandomAccessStream memoryRandomAccessStream = new InMemoryRandomAccessStream())
       {
-        await page.RenderToStreamAsync((IRandomAccessStream) memoryRandomAccessStream);
+        await page.RenderToStreamAsync(memoryRandomAccessStream);
         image.BeginInit();
         image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
         image.StreamSource = memoryRandomAccessStream.AsStream();
@@ -189,7 +188,7 @@ namespace renriTix.Tools
       if (document.ActualFile == null)
         return;
       document.ActualFile.Dispose();
-      document.ActualFile = (FileStream) null;
+      document.ActualFile = null;
     }
 
     public static org.pdfclown.documents.contents.entities.Image LoadPdfClownImage(string path)
@@ -200,17 +199,17 @@ namespace renriTix.Tools
       encoderParameters.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.ScanMethod, (byte) 7);
       encoderParameters.Param[2] = new EncoderParameter(System.Drawing.Imaging.Encoder.RenderMethod, (byte) 12);
       MemoryStream memoryStream = new MemoryStream();
-      ImageCodecInfo encoder = (ImageCodecInfo) null;
+      ImageCodecInfo encoder = null;
       int index;
       for (index = 0; index < ImageCodecInfo.GetImageEncoders().Length; ++index)
       {
         if (ImageCodecInfo.GetImageEncoders()[index].MimeType.Equals("image/jpeg"))
           encoder = ImageCodecInfo.GetImageEncoders()[index];
       }
-      image.Save((Stream) memoryStream, encoder, encoderParameters);
+      image.Save(memoryStream, encoder, encoderParameters);
       image.Dispose();
       memoryStream.Position = 0L;
-      return org.pdfclown.documents.contents.entities.Image.Get((Stream) memoryStream);
+      return org.pdfclown.documents.contents.entities.Image.Get(memoryStream);
     }
   }
 }

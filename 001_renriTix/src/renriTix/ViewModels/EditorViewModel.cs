@@ -115,7 +115,6 @@ namespace renriTix.ViewModels
         public PdfDocument CloneDocument(Document document)
         {
             PdfDocument originalDocument = PdfReader.Open(document.ActualFile, document.Password, PdfDocumentOpenMode.Modify);
-            int totalPageCount = originalDocument.Pages.Count;
             return originalDocument;
         }
         private void UpdateAllImagePagesPosition()
@@ -260,11 +259,11 @@ namespace renriTix.ViewModels
                             // Also create pdf pages | Pdfclown and PDFSharp Loading and converting images seems very unstable, so I manually convert to pdf
                             // Create a pdf page from image
                             XImage ximage = XImage.FromStream(stream);
-                            PdfPage page1 = new PdfPage();
-                            page1.Width = ximage.PointWidth;
-                            page1.Height = ximage.PointHeight;
-                            newDocument.AddPage(page1);
-                            XGraphics xGraphics = XGraphics.FromPdfPage(page1);
+                            PdfPage pdfPage = new PdfPage();
+                            pdfPage.Width = ximage.PointWidth;
+                            pdfPage.Height = ximage.PointHeight;
+                            newDocument.AddPage(pdfPage);
+                            XGraphics xGraphics = XGraphics.FromPdfPage(pdfPage);
                             xGraphics.DrawImage(ximage, 0, 0);
                         }
 
