@@ -54,7 +54,9 @@ namespace renriTix.Tests
             var handler = new CapturingHandler();
             var manager = Create(handler);
 
-            string answer = manager.FireEvent(EventType.AppUpdateErrorRegistered, new EventData { SoftwareId = "sw1", NewVersion = "2.0", ErrorMessage = "disk full", CurrentVersion = "1.2.3" });
+            EventData data = new EventData { SoftwareId = "sw1", NewVersion = "2.0", ErrorMessage = "disk full", CurrentVersion = "1.2.3" };
+            manager.FireEvent(EventType.AppUpdateErrorRegistered, data);
+            string answer = manager.FireEvent(EventType.AppUpdateErrorRegistered, data);
 
             Assert.Equal("answer", answer);
             Assert.Equal(HttpMethod.Post, handler.Request.Method);

@@ -108,6 +108,23 @@ namespace renriTix.Tests
             Assert.Equal(90, page.RotationAngle);
         }
 
+        [Fact]
+        public void EditorDeleteAllKeepsRemovedPagesRemovedAndUndoRestoresTheOthers()
+        {
+            EditorViewModel editor = new EditorViewModel(new System.Collections.ObjectModel.ObservableCollection<Document>());
+            ImagePage removed = new ImagePage(), kept = new ImagePage();
+            editor.ImagePages.Add(removed);
+            editor.ImagePages.Add(kept);
+            editor.DeletePage(removed);
+
+            editor.DeleteAllPages();
+            Assert.True(removed.ToBeRemoved && kept.ToBeRemoved);
+
+            editor.Undo();
+            Assert.True(removed.ToBeRemoved);
+            Assert.False(kept.ToBeRemoved);
+        }
+
         // A white 24-bit BMP of the given size, without resolution (72 dpi).
         static byte[] Bitmap24(int width, int height)
         {

@@ -107,7 +107,9 @@ namespace Installer.Tools.Tests
         {
             var manager = Create();
 
-            string json = manager.CreateEventJson(manager.Config, EventType.AppGenericErrorOccured, new EventData() { SoftwareId = "s", ErrorMessage = "disk full: C:\\", FatalError = "True" });
+            var data = new EventData() { SoftwareId = "s", ErrorMessage = "disk full: C:\\", FatalError = "True" };
+            manager.CreateEventJson(manager.Config, EventType.AppGenericErrorOccured, data);
+            string json = manager.CreateEventJson(manager.Config, EventType.AppGenericErrorOccured, data);
 
             Assert.Contains("\"ErrorMessage\": \"disk+full%3a+C%3a%5c\"", json);
         }

@@ -58,7 +58,7 @@ namespace renriTix.Tools
 
 		public string CreateEventJson(EventConfig config, EventType type, EventData data)
 		{
-			data.ErrorMessage = UrlEncodeString(data.ErrorMessage);
+			string errorMessage = UrlEncodeString(data.ErrorMessage);
 
 			string postData = "{";
 			switch (type)
@@ -115,7 +115,7 @@ namespace renriTix.Tools
 					postData += "\"" + config.Parameters.EventName + "\":\"" + config.Events.AppUpdateErrorRegistered + "\",";
 					postData += "\"" + config.Parameters.SoftwareId + "\":\"" + data.SoftwareId + "\",";
 					postData += "\"" + config.Parameters.NewVersion + "\":\"" + data.NewVersion + "\",";
-					postData += "\"" + config.Parameters.ErrorMessage + "\":\"" + data.ErrorMessage + "\",";
+					postData += "\"" + config.Parameters.ErrorMessage + "\":\"" + errorMessage + "\",";
 					postData += "\"" + config.Parameters.CurrentVersion + "\":\"" + data.CurrentVersion + "\",";
 					break;
 
@@ -127,7 +127,7 @@ namespace renriTix.Tools
 				case EventType.AppGenericErrorOccured:
 					postData += "\"" + config.Parameters.EventName + "\":\"" + config.Events.AppGenericErrorOccured + "\",";
 					postData += "\"" + config.Parameters.SoftwareId + "\":\"" + data.SoftwareId + "\",";
-					postData += "\"" + config.Parameters.ErrorMessage + "\":\"" + data.ErrorMessage + "\",";
+					postData += "\"" + config.Parameters.ErrorMessage + "\":\"" + errorMessage + "\",";
 					postData += "\"" + config.Parameters.FatalError + "\":\"" + data.FatalError + "\",";
 					break;
 
@@ -403,7 +403,7 @@ namespace renriTix.Tools
 						case "Safari":
 							return "Safari";
 						default:
-							return "Safari";
+							return "Undefined";
 					}
 				}
 			}

@@ -128,7 +128,7 @@ namespace renriTix.Tools
       {
         pdfField.FieldType = PdfFieldType.Text;
         pdfField.ValueText = ((PdfTextField) pdfField.Field).Text;
-        if (pdfField.ValueText == "u0000")
+        if (pdfField.ValueText == "\u0000")
           pdfField.ValueText = "";
       }
       else if (pdfField.Field is PdfCheckBoxField)

@@ -247,6 +247,7 @@ namespace renriTix.ViewModels
                 {
                     try
                     {
+                        org.pdfclown.documents.contents.entities.Image image = Tools.PdfTools.LoadPdfClownImage(filename);   // Gets image as PDFClown                        
                         // Image
                         BitmapImage bitmap = new BitmapImage();
                         using (FileStream stream = System.IO.File.Open(filename, FileMode.Open))
@@ -269,7 +270,6 @@ namespace renriTix.ViewModels
 
                         // Pdfclown
                         // 2) Create the PdfClown page from the image
-                        org.pdfclown.documents.contents.entities.Image image = Tools.PdfTools.LoadPdfClownImage(filename);   // Gets image as PDFClown                        
                         org.pdfclown.documents.contents.xObjects.XObject xObject = image.ToXObject(file.Document);
                         Page page = new Page(file.Document, new SizeF(image.Width, image.Height));
                         file.Document.Pages.Add(page);
@@ -498,11 +498,16 @@ namespace renriTix.ViewModels
 
         public void DeleteAllPages()
         {
+            System.Collections.ObjectModel.ObservableCollection<ImagePage> removedPages = new System.Collections.ObjectModel.ObservableCollection<ImagePage>();
             for (int i = 0; i < ImagePages.Count; i++)
             {
-                DeletePage(ImagePages[i], false);
+                if (!ImagePages[i].ToBeRemoved)
+                {
+                    DeletePage(ImagePages[i], false);
+                    removedPages.Add(ImagePages[i]);
+                }
             }
-            CreateStep(Tools.EditorStepType.Remove, ImagePages);
+            CreateStep(Tools.EditorStepType.Remove, removedPages);
         }
 
         public void DragOver(IDropInfo dropInfo)

@@ -486,6 +486,7 @@ namespace renriTix.ViewModels
                 page.Height = XUnit.FromPoint(image.PointHeight);
                 using (XGraphics graphics = XGraphics.FromPdfPage(page))
                     graphics.DrawImage(image, 0, 0);
+                image.Dispose();
             }
             return pdf;
         }

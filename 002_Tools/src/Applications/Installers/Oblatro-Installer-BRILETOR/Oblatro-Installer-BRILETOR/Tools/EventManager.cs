@@ -53,7 +53,7 @@ namespace Installer.Tools
         
         public string CreateEventJson(EventConfig config, EventType type, EventData data)
         {
-            data.ErrorMessage = UrlEncodeString(data.ErrorMessage);
+            string errorMessage = UrlEncodeString(data.ErrorMessage);
 
             string json = "{";
             switch (type)
@@ -131,7 +131,7 @@ namespace Installer.Tools
                         json += "\"" + config.Parameters.EventName + "\": \"" + config.Events.AppUpdateErrorRegistered + "\",";
                         json += "\"" + config.Parameters.SoftwareId + "\": \"" + data.SoftwareId + "\",";
                         json += "\"" + config.Parameters.NewVersion + "\": \"" + data.NewVersion + "\",";
-                        json += "\"" + config.Parameters.ErrorMessage + "\": \"" + data.ErrorMessage + "\",";
+                        json += "\"" + config.Parameters.ErrorMessage + "\": \"" + errorMessage + "\",";
                         json += "\"" + config.Parameters.CurrentVersion + "\": \"" + data.CurrentVersion + "\"";
                         break;
                     }
@@ -147,7 +147,7 @@ namespace Installer.Tools
                     {
                         json += "\"" + config.Parameters.EventName + "\": \"" + config.Events.AppGenericErrorOccured + "\",";
                         json += "\"" + config.Parameters.SoftwareId + "\": \"" + data.SoftwareId + "\",";
-                        json += "\"" + config.Parameters.ErrorMessage + "\": \"" + data.ErrorMessage + "\",";
+                        json += "\"" + config.Parameters.ErrorMessage + "\": \"" + errorMessage + "\",";
                         json += "\"" + config.Parameters.FatalError + "\": \"" + data.FatalError + "\"";
 
                         break;
