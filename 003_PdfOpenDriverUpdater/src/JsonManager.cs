@@ -29,8 +29,9 @@ namespace AutoUpdater
                 }
                 return info;
             }
-            catch
+            catch (Exception ex)
             {
+                info.ErrorMessage = ex.Message;
                 return info;
             }
         }

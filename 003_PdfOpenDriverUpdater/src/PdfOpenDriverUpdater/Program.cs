@@ -37,6 +37,8 @@ namespace AutoUpdater
         {
             //ProcessConfig
             config = ProcessConfig(args);
+            if (config.AppId == null)
+                return;
 
             // Download the Json from the server and check if it's ok
             Result downloadJsonResult = DownloadJson(config.Json.Url, config.Json.Name, config.Exe.FolderPath);
@@ -76,6 +78,10 @@ namespace AutoUpdater
                     {
                         HttpManager.ReportEvent(EventType.UpdateFailed,config, "Nu s-a descarcat corect .zip:"+ downloadZipResult.ErrorMessage);
                     }
+                }
+                else if (ui.ErrorMessage != null)
+                {
+                    HttpManager.ReportEvent(EventType.UpdateFailed, config, "Nu s-a citit corect .json:" + ui.ErrorMessage);
                 }
                 else
                 {
@@ -126,7 +132,7 @@ namespace AutoUpdater
             config.Zip.Name = "PrintDriverUpdate.zip";
             config.Zip.ExtractFolder = "PrintDriverUpdate";
 
-            if (config.AppId.Equals("1881"))
+            if ("1881".Equals(config.AppId))
             {
                 // URLEVENT
                 config.Server.ServerUrl = "https://events.example/index.php/check_index/verify_event";

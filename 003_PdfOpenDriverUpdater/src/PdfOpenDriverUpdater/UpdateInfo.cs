@@ -9,6 +9,7 @@ namespace AutoUpdater
         private string mVersion;
         private string mZipUrl;
         private bool mUpdateNeeded;
+        private string mErrorMessage;
         #endregion
 
         #region Properties
@@ -28,6 +29,12 @@ namespace AutoUpdater
         {
             get { return mUpdateNeeded; }
             set { mUpdateNeeded = value; }
+        }
+
+        public string ErrorMessage
+        {
+            get { return mErrorMessage; }
+            set { mErrorMessage = value; }
         }
         #endregion
 

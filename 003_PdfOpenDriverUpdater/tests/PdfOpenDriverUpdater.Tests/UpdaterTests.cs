@@ -109,6 +109,14 @@ namespace PdfOpenDriverUpdater.Tests
         }
 
         [Fact]
+        public void FewerThanThreeArguments_ReplacesNothing()
+        {
+            Program.AutoUpdate(new[] { "pdf_open_driver", server.Url + "update.json" });
+
+            Assert.Equal("1.0.0.0", FileManager.GetFileVersion(appPath));
+        }
+
+        [Fact]
         public void MissingZip_ReplacesNothingAndCleansUp()
         {
             server.Files["/update.json"] = Encoding.UTF8.GetBytes(Json("2.0.0.0"));
@@ -172,9 +180,9 @@ namespace PdfOpenDriverUpdater.Tests
         }
 
         [Theory]
-        [InlineData("other_app", "{\"id\":\"x\",\"info\":{\"number\":\"9.0.0.0\",\"way\":\"http://127.0.0.1/u.zip\"}}")]
-        [InlineData("pdf_open_driver", "{\"id\":")]
-        public void OtherAppIdOrBrokenJson_GivesNoUpdate(string appId, string json)
+        [InlineData("other_app", "{\"id\":\"x\",\"info\":{\"number\":\"9.0.0.0\",\"way\":\"http://127.0.0.1/u.zip\"}}", false)]
+        [InlineData("pdf_open_driver", "{\"id\":", true)]
+        public void OtherAppIdOrBrokenJson_GivesNoUpdate(string appId, string json, bool readError)
         {
             File.WriteAllText(Path.Combine(folder, "u.json"), json);
 
@@ -182,6 +190,7 @@ namespace PdfOpenDriverUpdater.Tests
 
             Assert.False(info.UpdateNeeded);
             Assert.Equal("", info.ZipUrl);
+            Assert.Equal(readError, info.ErrorMessage != null);
         }
 
         class Server : IDisposable
